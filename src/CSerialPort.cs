@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using System.IO.Ports;//資訊傳遞(傳遞名稱）
+
+namespace M2M_Utility
+{
+    /// <summary>
+    /// Lists the COM ports in numeric order and keeps the user's selection across a refresh.
+    /// </summary>
+    class CSerialPort
+    {
+        //將COM號碼小到大排列
+        static Comparison<string> comparer = delegate(string Name1, string Name2)
+        {
+            // Trim(數字),ex：COM98,12
+           int s1 = Convert.ToInt32(Name1.Remove(0, 3));
+           // Drops the first three characters ("COM"), so a name without a number after them
+           // throws. Sorting by number puts COM2 before COM10.
+           int s2 = Convert.ToInt32(Name2.Remove(0, 3));
+ 
+           //// Sort them from smallest to largest
+           return s1 - s2;
+        };
+
+        /// <summary>
+        /// Refreshes the port list. The current choice is saved before Items.Clear, because
+        /// clearing discards the selection.
+        /// </summary>
+        public static void PortSort(ToolStripComboBox PortComBox)
+        {
+            int index = -1;
+            string text = PortComBox.Text;
+            if (PortComBox.SelectedIndex != -1)
+            {
+                text = PortComBox.SelectedItem.ToString();
+            }
+
+            PortComBox.Items.Clear();
+
+            //GetPortNames()-->名稱搜尋電腦上的Com號碼,ex:把搜尋結果放入List,將List陣列變為字母排列
+            List<string> comList = new List<string>(SerialPort.GetPortNames());
+            //將搜尋結果排序
+            comList.Sort(comparer);
+
+            //將結果放入ComBox
+            PortComBox.Items.AddRange(comList.ToArray());
+
+            // 找string比對,並回存我選的Com號碼 
+            PortComBox.SelectedItem = text;
+            // FindString matches a prefix and returns the first match. Because the list is sorted
+            // numerically, "COM1" finds COM1 before COM10.
+            if (text != "")
+            {
+                index = PortComBox.FindString(text);
+            }
+
+            // If the old port is gone, the selection is left unchanged.
+            if (index != -1)
+            {
+                PortComBox.SelectedIndex = index;
+            }
+        }
+    }
+}
