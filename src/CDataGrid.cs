@@ -576,8 +576,7 @@ namespace M2M_Utility
             try
             {
                 int iPort = Convert.ToInt32(NowPort);
-                // This rejects ports above 65525. The Remote Server Port help text says 1 ~ 65535.
-                if((iPort > 65525) || (iPort < 1))
+                if((iPort > 65535) || (iPort < 1))
                 {
                     return false;
                 }
