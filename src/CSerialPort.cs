@@ -15,13 +15,13 @@ namespace M2M_Utility
         static Comparison<string> comparer = delegate(string Name1, string Name2)
         {
             // Trim(數字),ex：COM98,12
-           int s1 = Convert.ToInt32(Name1.Remove(0, 3));
-           // Drops the first three characters ("COM"), so a name without a number after them
-           // throws. Sorting by number puts COM2 before COM10.
-           int s2 = Convert.ToInt32(Name2.Remove(0, 3));
+           int s1 = Convert.ToInt32(System.Text.RegularExpressions.Regex.Match(Name1, @"\d+$").Value);
+           // Takes the number that ends the name, so a name without one throws. Sorting by number
+           // puts COM2 before COM10, and /dev/ttyS1 before /dev/ttyUSB2; equal numbers go by text.
+           int s2 = Convert.ToInt32(System.Text.RegularExpressions.Regex.Match(Name2, @"\d+$").Value);
  
            //// Sort them from smallest to largest
-           return s1 - s2;
+           return (s1 != s2) ? s1 - s2 : string.CompareOrdinal(Name1, Name2);
         };
 
         /// <summary>

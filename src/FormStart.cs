@@ -28,12 +28,12 @@ namespace M2M_Utility
         //Comparer 的目的,是要排序namespace中,所有物件的Name屬性
         Comparison<string> comparer = delegate(string Name1, string Name2)
         {
-            // Names are compared by the number after their first three characters, so "COM3"
-            // against "COM10" gives 3 - 10 = -7 and sorts first. A remainder that is not a number
-            // throws FormatException.
-            int iObj1 = Convert.ToInt32(Name1.Remove(0, 3));
-            int iObj2 = Convert.ToInt32(Name2.Remove(0, 3));
-            return iObj1 - iObj2;
+            // Names are compared by the number that ends them, so "COM3" against "COM10" gives
+            // 3 - 10 = -7 and sorts first, and "/dev/ttyS1" sorts before "/dev/ttyUSB2". A name
+            // that does not end in a number throws FormatException. Equal numbers go by text.
+            int iObj1 = Convert.ToInt32(System.Text.RegularExpressions.Regex.Match(Name1, @"\d+$").Value);
+            int iObj2 = Convert.ToInt32(System.Text.RegularExpressions.Regex.Match(Name2, @"\d+$").Value);
+            return (iObj1 != iObj2) ? iObj1 - iObj2 : string.CompareOrdinal(Name1, Name2);
         };
 
         public FormStart()
@@ -1048,9 +1048,9 @@ namespace M2M_Utility
         private void PortSort(ComboBox PortComBox)
         {
         
-            // The default string sort orders by text, not number, so "COM10" comes before "COM2".
+            // comparer orders by number, not text, so "COM2" comes before "COM10".
             string[] Buff = SerialPort.GetPortNames();
-            Array.Sort<string>(Buff);  //重新排序
+            Array.Sort<string>(Buff, comparer);  //重新排序
             // Fills tsp_COM itself and drops earlier entries.
             tsp_COM.Items.Clear();   //清空顯示COM
             foreach (string s in Buff)
