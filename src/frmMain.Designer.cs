@@ -125,7 +125,6 @@ namespace M2M_Utility
             this.MinimizeBox = false;
             this.Name = "frmMain";
             this.ShowIcon = false;
-            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Gateway Function";
             this.Load += new System.EventHandler(this.frmMain_Load);
             this.tsp_tool.ResumeLayout(false);
