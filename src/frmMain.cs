@@ -118,30 +118,25 @@ namespace M2M_Utility
         }
 
         /// <summary>
-        /// Opens FormStart.COMPort on the chosen port at the RMV row's baud rate, as PortInit does.
+        /// Opens FormStart.COMPort on the chosen port at the RMV row's baud rate, as PortInit does,
+        /// runs the Modbus work and closes the port. False when the port or the work fails.
         /// </summary>
-        private void PortOpen()
-        {
-            if (FormStart.COMPort.IsOpen)
-            {
-                FormStart.COMPort.Close();
-            }
-            FormStart.COMPort.PortName = tsp_COM.Text;
-            FormStart.COMPort.BaudRate = Convert.ToInt32(clsDeviceInfo.strDevice_RMV[0, clsDeviceInfo.iIndex_Baudrate]);
-            FormStart.COMPort.Parity = Parity.None;
-            FormStart.COMPort.StopBits = StopBits.One;
-            FormStart.COMPort.DataBits = 8;
-            FormStart.COMPort.ReadTimeout = 2000;
-            FormStart.COMPort.Open();
-        }
-
-        //讀取設定區塊到 clsPartsInfo.bSystem
-        private bool ReadSettings()
+        private bool OnPort(Func<bool> ModbusWork)
         {
             try
             {
-                PortOpen();
-                return MdevCmd.ReadHoldingRegisters(0, mb_regnum, clsPartsInfo.bSystem);
+                if (FormStart.COMPort.IsOpen)
+                {
+                    FormStart.COMPort.Close();
+                }
+                FormStart.COMPort.PortName = tsp_COM.Text;
+                FormStart.COMPort.BaudRate = Convert.ToInt32(clsDeviceInfo.strDevice_RMV[0, clsDeviceInfo.iIndex_Baudrate]);
+                FormStart.COMPort.Parity = Parity.None;
+                FormStart.COMPort.StopBits = StopBits.One;
+                FormStart.COMPort.DataBits = 8;
+                FormStart.COMPort.ReadTimeout = 2000;
+                FormStart.COMPort.Open();
+                return ModbusWork();
             }
             catch (Exception)
             {
@@ -151,6 +146,12 @@ namespace M2M_Utility
             {
                 FormStart.COMPort.Close();
             }
+        }
+
+        //讀取設定區塊到 clsPartsInfo.bSystem
+        private bool ReadSettings()
+        {
+            return OnPort(() => MdevCmd.ReadHoldingRegisters(0, mb_regnum, clsPartsInfo.bSystem));
         }
 
         //將表格寫入設定區塊
@@ -159,19 +160,7 @@ namespace M2M_Utility
             // Cleared first, so a shorter text ends in 0.
             clsPartsInfo.Clear_ModbusArray();
             DataGrid.WriteDataEncode(clsPartsInfo.bSystem);
-            try
-            {
-                PortOpen();
-                return MdevCmd.WriteMultipleRegisters(0, mb_regnum, clsPartsInfo.bSystem);
-            }
-            catch (Exception)
-            {
-                return false;
-            }
-            finally
-            {
-                FormStart.COMPort.Close();
-            }
+            return OnPort(() => MdevCmd.WriteMultipleRegisters(0, mb_regnum, clsPartsInfo.bSystem));
         }
     }
 }
