@@ -65,7 +65,7 @@ class Device:
         if len(request) < 8 or crc16(request[:-2]) != request[-2] | request[-1] << 8:
             return b""
         address, function = request[0], request[1]
-        if address != self.memory[261]:
+        if address == 0 or address != self.memory[261]:
             return b""
         start, count = request[2] << 8 | request[3], request[4] << 8 | request[5]
         if function == 0x04 and start == 0x0018 and count == 1:
