@@ -25,8 +25,7 @@ namespace M2M_Utility
             for (int iReg = iStart; iReg < iStart + iCount; iReg += mb_maxreg)
             {
                 int iNum = Math.Min(mb_maxreg, iStart + iCount - iReg);
-                byte[] bCmd = { bAddress, 0x03, (byte)(iReg >> 8), (byte)iReg, (byte)(iNum >> 8), (byte)iNum, 0, 0 };
-                byte[] bBack = Request(bCmd, 5 + iNum * 2);
+                byte[] bBack = Request(Command(0x03, iReg, iNum, 8), 5 + iNum * 2);
                 // The byte count must fit the registers asked for.
                 if (bBack == null || bBack[2] != iNum * 2)
                 {
@@ -43,13 +42,7 @@ namespace M2M_Utility
             for (int iReg = iStart; iReg < iStart + iCount; iReg += mb_maxreg)
             {
                 int iNum = Math.Min(mb_maxreg, iStart + iCount - iReg);
-                byte[] bCmd = new byte[9 + iNum * 2];
-                bCmd[0] = bAddress;
-                bCmd[1] = 0x10;
-                bCmd[2] = (byte)(iReg >> 8);
-                bCmd[3] = (byte)iReg;
-                bCmd[4] = (byte)(iNum >> 8);
-                bCmd[5] = (byte)iNum;
+                byte[] bCmd = Command(0x10, iReg, iNum, 9 + iNum * 2);
                 bCmd[6] = (byte)(iNum * 2);
                 Array.Copy(buff, iReg * 2, bCmd, 7, iNum * 2);
                 // The reply repeats the start register and the count.
@@ -61,6 +54,22 @@ namespace M2M_Utility
                 }
             }
             return true;
+        }
+
+        /// <summary>
+        /// A request of iLen bytes that starts with the address, the function, the start register
+        /// and the count; the CRC goes into its last two bytes in Request.
+        /// </summary>
+        private byte[] Command(byte function, int iReg, int iNum, int iLen)
+        {
+            byte[] bCmd = new byte[iLen];
+            bCmd[0] = bAddress;
+            bCmd[1] = function;
+            bCmd[2] = (byte)(iReg >> 8);
+            bCmd[3] = (byte)iReg;
+            bCmd[4] = (byte)(iNum >> 8);
+            bCmd[5] = (byte)iNum;
+            return bCmd;
         }
 
         /// <summary>
