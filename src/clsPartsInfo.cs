@@ -30,7 +30,7 @@ namespace M2M_Utility
         /// </summary>
         public static string[] SysDefaultInfo = 
         {
-                "1", "VxComm", "0.0.0.0", "11000", "GUEST", "GUEST", "INTERNET",
+                "VxComm", "1", "0.0.0.0", "11000", "GUEST", "GUEST", "INTERNET",
                 "127.0.11.22", "RMV", "10", "0", "0"
         };
 

@@ -103,6 +103,32 @@ namespace M2M_Utility.Tests
         }
 
         [Fact]
+        public void Parts_info_encodes_its_defaults_and_settings_and_decodes_them_back()
+        {
+            var parts = new clsPartsInfo();
+            string system = clsPartsInfo.TreeName_SYSTEM, rs232 = clsPartsInfo.TreeName_RS232;
+            parts.DefaultData();
+            parts.SetGridData(system, 0, 1, 2, "10.0.0.5");
+            parts.SetGridData(rs232, 1, 1, 4, "19200");
+            parts.SetGridData(rs232, 1, 1, 3, "even");
+
+            parts.PartsInfo_To_MAddr();
+
+            byte[] block = clsPartsInfo.bSystem;
+            Assert.Equal(1, block[261]);
+            Assert.Equal("10.0.0.5\0", Encoding.ASCII.GetString(block, 2, 9));
+            Assert.Equal(new byte[] { 6, 0x03, 7, 0x43 }, block.Skip(202).Take(4).ToArray());
+
+            block[34] = 0x1F; block[35] = 0x90;
+            parts.MAddr_To_PartsInfo();
+
+            Assert.Equal(new[] { "1", "10.0.0.5", "8080" },
+                         new[] { 1, 2, 3 }.Select(row => parts.GetGridData(system, 0, 1, row)));
+            Assert.Equal(new[] { "8", "1", "even", "19200" },
+                         new[] { 1, 2, 3, 4 }.Select(row => parts.GetGridData(rs232, 1, 1, row)));
+        }
+
+        [Fact]
         public void Checks_refuse_bad_fields_and_put_their_defaults_back()
         {
             var grid = NewGrid();
