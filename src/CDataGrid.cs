@@ -382,14 +382,14 @@ namespace M2M_Utility
                 int port_1_right =  port_1 & 0xff;
                 WriteBuffer[Address_RemoteServerPort + 1] = (byte)port_1_right;
                 
-                //Internet User Name
+                //Internet User Name, cut to its 32-byte field
                 Encoding.ASCII.GetBytes(SystemGrid[4].Value,
-                                            0, SystemGrid[4].Value.Length,
+                                            0, Math.Min(SystemGrid[4].Value.Length, 32),
                                             WriteBuffer, Address_InternetUserName);
 
-                //Internet Password
+                //Internet Password, cut to its 32-byte field
                 Encoding.ASCII.GetBytes(SystemGrid[5].Value,
-                                            0, SystemGrid[5].Value.Length,
+                                            0, Math.Min(SystemGrid[5].Value.Length, 32),
                                             WriteBuffer, Address_InternetPassword);
                 //Internet APN
                 Encoding.ASCII.GetBytes(SystemGrid[6].Value,
@@ -404,9 +404,9 @@ namespace M2M_Utility
                 WriteBuffer[Address_VirtualIP + 3] = Convert.ToByte(Temp[2]);
                 WriteBuffer[Address_VirtualIP + 2] = Convert.ToByte(Temp[3]);
                 
-                //Module Alias
+                //Module Alias, cut to its 7 characters
                 Encoding.ASCII.GetBytes(SystemGrid[8].Value, 
-                                            0, SystemGrid[8].Value.Length, 
+                                            0, Math.Min(SystemGrid[8].Value.Length, 7), 
                                             WriteBuffer, Address_ModuleAlias);
 
                 //Heartbeat Time, high byte first
@@ -522,8 +522,8 @@ namespace M2M_Utility
             //PatternMode = 1 is Server IP;   2 is VirtualIP   
             if (PatternMode == 1)
             {
-                // The dots are optional here too, so digits run together without separators can
-                // still match.
+                // The dots are optional here, so digits run together without separators can still
+                // match.
                 pattern =
                         @"^(" + segment + @"\.?" + segment + @"\.?" + segment + @"\.?" + segment +
                         @")$";
@@ -531,13 +531,13 @@ namespace M2M_Utility
             else
             {
                 // Virtual IP pattern: first part up to 127, second part a literal 0, third any
-                // 0-255, last one 0-255 or empty. The dots are optional, so a string with no dots
-                // can also match.
+                // 0-255, last one 0-255 or empty. The dots are required, as the encoder splits on
+                // them.
                 String segment1 = @"(12[0-7]|1[0-1]\d|\d{0,1}?)";
                 String segment2 = @"(25[0-5]|2[0-4]\d|1\d\d|[0-9]\d|[3-9]?)";
 
                 pattern =
-                        @"^(" + segment1 + @"\.?" + 0 + @"\.?" + segment + @"\.?" + segment2 +
+                        @"^(" + segment1 + @"\." + 0 + @"\." + segment + @"\." + segment2 +
                         @")$";
             }
 

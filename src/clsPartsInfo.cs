@@ -223,17 +223,18 @@ namespace M2M_Utility
 
             //System
             bSystem[261] = byte.Parse(strSystem[1, pValueCol]);
-            // Text values are copied without a length check. byte.Parse, Convert.ToUInt16 and
-            // Convert.ToByte throw on non-numeric text or on values above 255 or 65535.
+            // The server, user name and password are cut to their 32-byte fields; the other texts
+            // are copied without a length check. byte.Parse, Convert.ToUInt16 and Convert.ToByte
+            // throw on non-numeric text or on values above 255 or 65535.
             String datastr = strSystem[2, 1];
-            Encoding.ASCII.GetBytes(datastr, 0, datastr.Length, bSystem, 2);
+            Encoding.ASCII.GetBytes(datastr, 0, Math.Min(datastr.Length, 32), bSystem, 2);
             datastr = strSystem[3, pValueCol];
             bSystem[34] = (byte)((Convert.ToUInt16(datastr) >> 8) & 0xFF);
             bSystem[35] = (byte)((Convert.ToUInt16(datastr)) & 0xFF);
             datastr = strSystem[4, pValueCol];
-            Encoding.ASCII.GetBytes(datastr, 0, datastr.Length, bSystem, 36);
+            Encoding.ASCII.GetBytes(datastr, 0, Math.Min(datastr.Length, 32), bSystem, 36);
             datastr = strSystem[5, pValueCol];
-            Encoding.ASCII.GetBytes(datastr, 0, datastr.Length, bSystem, 68);
+            Encoding.ASCII.GetBytes(datastr, 0, Math.Min(datastr.Length, 32), bSystem, 68);
             datastr = strSystem[6, pValueCol];
             Encoding.ASCII.GetBytes(datastr, 0, datastr.Length, bSystem, 100);
             datastr = strSystem[7, pValueCol];

@@ -47,6 +47,17 @@ namespace M2M_Utility.Tests
                 Assert.Equal("GW1\0", Encoding.ASCII.GetString(clsPartsInfo.bSystem, 246, 4));
                 Assert.Equal(1, clsPartsInfo.bSystem[261]);
                 Assert.False(FormStart.COMPort.IsOpen);
+
+                // The default alias and a long user name are cut to their fields.
+                system[8].Value = "RMV Series";
+                system[4].Value = new string('u', 40);
+                system[10].Value = "Char";
+                system[11].Value = "13";
+                Assert.True((bool)Call(form, "WriteSettings"));
+                Assert.True((bool)Call(form, "ReadSettings"));
+                Field<CDataGrid>(form, "DataGrid").ReadDataDecode(clsPartsInfo.bSystem);
+                Assert.Equal(new[] { "RMV Ser", new string('u', 32), "GUEST", "Char", "13" },
+                             new[] { 8, 4, 5, 10, 11 }.Select(row => system[row].Value));
             }
         }
 
@@ -126,6 +137,12 @@ namespace M2M_Utility.Tests
                          new[] { 1, 2, 3 }.Select(row => parts.GetGridData(system, 0, 1, row)));
             Assert.Equal(new[] { "8", "1", "even", "19200" },
                          new[] { 1, 2, 3, 4 }.Select(row => parts.GetGridData(rs232, 1, 1, row)));
+
+            parts.SetGridData(system, 0, 1, 2, new string('s', 40));
+            parts.PartsInfo_To_MAddr();
+            parts.MAddr_To_PartsInfo();
+            Assert.Equal(new[] { new string('s', 32), "GUEST" },
+                         new[] { 2, 4 }.Select(row => parts.GetGridData(system, 0, 1, row)));
         }
 
         [Fact]
@@ -140,6 +157,8 @@ namespace M2M_Utility.Tests
             system[7].Value = "10.0.0.1";
             Assert.Equal(-2, grid.CheckIP());
             Assert.Equal("127.0.0.11", system[7].Value);
+            system[7].Value = "12700122";
+            Assert.Equal(-2, grid.CheckIP());
 
             system[3].Value = "65535";
             Assert.True(grid.CheckServerPort());
