@@ -49,14 +49,13 @@ namespace M2M_Utility
 
             // 找string比對,並回存我選的Com號碼 
             PortComBox.SelectedItem = text;
-            // FindString matches a prefix and returns the first match. Because the list is sorted
-            // numerically, "COM1" finds COM1 before COM10.
+            // FindStringExact matches the whole name, so "COM1" never finds COM10.
             if (text != "")
             {
-                index = PortComBox.FindString(text);
+                index = PortComBox.FindStringExact(text);
             }
 
-            // If the old port is gone, the selection is left unchanged.
+            // If the old port is gone, nothing is selected.
             if (index != -1)
             {
                 PortComBox.SelectedIndex = index;

@@ -100,10 +100,14 @@ namespace M2M_Utility
                             index = 0;
                             lbl_desc.Text = clsDeviceInfo.strDevic_RMV541[index, clsDeviceInfo.iIndex_Descrtption];
                         }
-                        else
+                        else if (tvw_device.SelectedNode.Text == "GTP-541M(VSPE)")
                         {
                             index = 0;
                             lbl_desc.Text = clsDeviceInfo.strDevice_VSPE541[index, clsDeviceInfo.iIndex_Descrtption];
+                        }
+                        else
+                        {
+                            lbl_desc.Text = clsDeviceInfo.strDevice_RMV[index, clsDeviceInfo.iIndex_Descrtption];
                         }
                     }
                     else if (iNowClickFun == fw_sms)
@@ -352,12 +356,12 @@ namespace M2M_Utility
                     // ChkFw closes the port itself before launching a tool. Closing again here
                     // does nothing on an already closed SerialPort.
                     COMPort.Close();
-                    this.Cursor = Cursors.Default;
                     if (bCMDok)
                     {
                         break;
                     }
                 }
+                this.Cursor = Cursors.Default;
                 // Also reached when ChkFw caught an exception, since it then reports false.
                 if (!bCMDok)
                 {
@@ -835,7 +839,7 @@ namespace M2M_Utility
                         bBack[i] = (byte)COMPort.ReadByte();
                         i++;
                     } while (i < 8);
-                    MessageBox.Show(Convert.ToString(bBack));
+                    MessageBox.Show(BitConverter.ToString(bBack));
 
                     return false;
                 }
@@ -1016,7 +1020,8 @@ namespace M2M_Utility
             }
             catch (Exception e)
             {
-                MessageBox.Show("Init_Port ==> " + e.Message);
+                // Thrown on, so that Search stops instead of opening the old port.
+                throw new Exception("Init_Port ==> " + e.Message);
             }
         }
 
