@@ -531,10 +531,10 @@ namespace M2M_Utility
             else
             {
                 // Virtual IP pattern: first part up to 127, second part a literal 0, third any
-                // 0-255, last one 0-255 or empty. The dots are required, as the encoder splits on
-                // them.
-                String segment1 = @"(12[0-7]|1[0-1]\d|\d{0,1}?)";
-                String segment2 = @"(25[0-5]|2[0-4]\d|1\d\d|[0-9]\d|[3-9]?)";
+                // 0-255, last one 0-255. The dots and the parts are required, as the encoder splits
+                // on the dots and converts each part.
+                String segment1 = @"(12[0-7]|1[0-1]\d|\d)";
+                String segment2 = @"(25[0-5]|2[0-4]\d|1\d\d|[0-9]\d|[3-9])";
 
                 pattern =
                         @"^(" + segment1 + @"\." + 0 + @"\." + segment + @"\." + segment2 +

@@ -157,8 +157,11 @@ namespace M2M_Utility.Tests
             system[7].Value = "10.0.0.1";
             Assert.Equal(-2, grid.CheckIP());
             Assert.Equal("127.0.0.11", system[7].Value);
-            system[7].Value = "12700122";
-            Assert.Equal(-2, grid.CheckIP());
+            foreach (var virtualIP in new[] { "12700122", "127.0.0." })
+            {
+                system[7].Value = virtualIP;
+                Assert.Equal(-2, grid.CheckIP());
+            }
 
             system[3].Value = "65535";
             Assert.True(grid.CheckServerPort());
