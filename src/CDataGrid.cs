@@ -212,7 +212,7 @@ namespace M2M_Utility
                 SystemGrid[1].Value = SystemGrid[1].ComboxText[iSelectedIdx];
 
                 //RemoteServer IP
-                int iCount = SerachEndAddress(Address_RemoteServerIP, ParamData, 32);
+                int iCount = SearchEndAddress(Address_RemoteServerIP, ParamData, 32);
                 SystemGrid[2].Value = Encoding.ASCII.GetString(ParamData, Address_RemoteServerIP, iCount);
 
                 // Two bytes at this address form the port, high byte first: bytes 0x2A and 0xF8
@@ -220,18 +220,18 @@ namespace M2M_Utility
                 SystemGrid[3].Value = ((UInt16)(ParamData[Address_RemoteServerPort] << 8) + ParamData[Address_RemoteServerPort + 1]).ToString();
 
                 //Internet User Name
-                iCount = SerachEndAddress(Address_InternetUserName, ParamData, 32);
+                iCount = SearchEndAddress(Address_InternetUserName, ParamData, 32);
                 SystemGrid[4].Value = Encoding.ASCII.GetString(ParamData, Address_InternetUserName, iCount);
                 //Internet Password
-                iCount = SerachEndAddress(Address_InternetPassword, ParamData, 32);
+                iCount = SearchEndAddress(Address_InternetPassword, ParamData, 32);
                 SystemGrid[5].Value = Encoding.ASCII.GetString(ParamData, Address_InternetPassword, iCount);
                 //Internet APN
-                iCount = SerachEndAddress(Address_InternetAPN, ParamData, 32);
+                iCount = SearchEndAddress(Address_InternetAPN, ParamData, 32);
                 SystemGrid[6].Value = Encoding.ASCII.GetString(ParamData, Address_InternetAPN, iCount);
                 //VirtualIP
                 SystemGrid[7].Value = ParamData[Address_VirtualIP + 1] + "." + ParamData[Address_VirtualIP] + "." + ParamData[Address_VirtualIP + 3] + "." + ParamData[Address_VirtualIP + 2];
                 //Module Alias
-                iCount = SerachEndAddress(Address_ModuleAlias, ParamData, 8);
+                iCount = SearchEndAddress(Address_ModuleAlias, ParamData, 8);
                 SystemGrid[8].Value = Encoding.ASCII.GetString(ParamData, Address_ModuleAlias, iCount);
                 //Heartbeat Time
                 SystemGrid[9].Value =((UInt16)(ParamData[Address_HeartbeatTime] << 8) + ParamData[Address_HeartbeatTime + 1]).ToString();
@@ -260,7 +260,7 @@ namespace M2M_Utility
         /// Returns how many bytes from StartAddress come before the first 0x00 or 0xFF, up to
         /// MaxChar. It returns MaxChar if neither is found, and -1 if the read runs past the array.
         /// </summary>
-        public int SerachEndAddress(int StartAddress, byte[] Data ,int MaxChar)
+        public int SearchEndAddress(int StartAddress, byte[] Data ,int MaxChar)
         {
             try
             {
@@ -279,7 +279,7 @@ namespace M2M_Utility
             }
             catch (Exception ex)
             {
-                MessageBox.Show("SerachEndAddress ==> " + ex.Message);
+                MessageBox.Show("SearchEndAddress ==> " + ex.Message);
                 return -1;
             }          
         }
@@ -369,7 +369,7 @@ namespace M2M_Utility
                 WriteBuffer[Address_NetID] = byte.Parse(SystemGrid[0].Value);
                
                 //Device Function
-                WriteBuffer[Address_DeviceFunction] = SerachIndex(SystemGrid[1].ComboxText, SystemGrid[1].Value);
+                WriteBuffer[Address_DeviceFunction] = SearchIndex(SystemGrid[1].ComboxText, SystemGrid[1].Value);
 
                 //Remote Server
                 Encoding.ASCII.GetBytes(SystemGrid[2].Value, 0, SystemGrid[2].Value.Length, WriteBuffer, Address_RemoteServerIP);
@@ -418,7 +418,7 @@ namespace M2M_Utility
                 WriteBuffer[Address_HeartbeatTime + 1] = (byte)iHeartbeatTime_Temp;
 
                 //Com End Method
-                WriteBuffer[Address_EndMethod+1] = SerachIndex(SystemGrid[10].ComboxText, SystemGrid[10].Value);                
+                WriteBuffer[Address_EndMethod+1] = SearchIndex(SystemGrid[10].ComboxText, SystemGrid[10].Value);                
 
                 //Com End Parameter, high byte first
                 int iEndParam = Convert.ToInt32(SystemGrid[11].Value);
@@ -445,13 +445,13 @@ namespace M2M_Utility
                 int Port_Idx = (Address_SerialPort + PortNum) * 2;    //index
 
                 //Baud rate
-                WriteBuffer[Port_Idx] = (byte)(SerachIndex(PortConfig[1].ComboxText, PortConfig[1].Value) + 4);
+                WriteBuffer[Port_Idx] = (byte)(SearchIndex(PortConfig[1].ComboxText, PortConfig[1].Value) + 4);
                 //Data Bit,It's a byte value at  0 ~ 2 bit range.  7 or 8 bit
-                iDataBit = SerachIndex(PortConfig[2].ComboxText, PortConfig[2].Value) + 2;
+                iDataBit = SearchIndex(PortConfig[2].ComboxText, PortConfig[2].Value) + 2;
                 //Stop Bit,It's a byte value at  3 ~ 4 bit range.  1 or 2 bit
-                iStopBit = SerachIndex(PortConfig[3].ComboxText, PortConfig[3].Value);
+                iStopBit = SearchIndex(PortConfig[3].ComboxText, PortConfig[3].Value);
                 //Parity,It's a byte value at  5 ~ 6 bit range.  Non, Odd, Even
-                iParity = SerachIndex(PortConfig[4].ComboxText, PortConfig[4].Value);
+                iParity = SearchIndex(PortConfig[4].ComboxText, PortConfig[4].Value);
 
                 // Packs the format byte as parity in bits 5-6, stop bit in bits 3-4 and data bit
                 // code in bits 0-2. For example 8 data bits, 1 stop bit and Even parity give
@@ -467,7 +467,7 @@ namespace M2M_Utility
         /// Returns the position of NowConfig in ConfigParam. When there is no match it returns
         /// ConfigParam.Length, not 0, so callers may write an out-of-list index.
         /// </summary>
-        public byte SerachIndex(string[] ConfigParam, string NowConfig)
+        public byte SearchIndex(string[] ConfigParam, string NowConfig)
         {
             try
             {
@@ -484,7 +484,7 @@ namespace M2M_Utility
             }
             catch(Exception ex)
             {
-                MessageBox.Show("SerachIndex ==> " + ex.Message);
+                MessageBox.Show("SearchIndex ==> " + ex.Message);
                 return 0;
             }
         }
@@ -634,25 +634,25 @@ namespace M2M_Utility
             }
         }
 
-        //Show Intruction==================================================
-        public void ShowIntruction(int NodeSelected, int RowIndex, TextBox MsgText)
+        //Show Instruction==================================================
+        public void ShowInstruction(int NodeSelected, int RowIndex, TextBox MsgText)
         {
             try
             {
                 if (NodeSelected == 1)
                 {
-                    MsgText.Text = SystemGrid[RowIndex].Intruction;
+                    MsgText.Text = SystemGrid[RowIndex].Instruction;
                 }
                 else
                 {
                     // Every node other than 1 reads its help text from Port1Grid. Both port grids
-                    // carry the same Intruction strings in each row.
-                    MsgText.Text = Port1Grid[RowIndex].Intruction;
+                    // carry the same Instruction strings in each row.
+                    MsgText.Text = Port1Grid[RowIndex].Instruction;
                 }
             }
             catch (Exception ex)
             {
-                MessageBox.Show("ShowIntruction ==> " + ex.Message);
+                MessageBox.Show("ShowInstruction ==> " + ex.Message);
             }
             
         }
@@ -662,40 +662,40 @@ namespace M2M_Utility
             {
                 new SystemConfig(){Parameters = "Net ID", 
                                         Value = "1", 
-                                    Intruction = "Read only"},
+                                    Instruction = "Read only"},
                 new SystemConfig(){Parameters = "Function", 
                                         Value = "VxComm", 
-                                    Intruction = "The parameter decide device function. VxComm:Virtual Serial Port, Modbus TCP/RTU Converter:Modbus TCP Server to Modbus RTU slave function, VSPE: support 'VIRTUAL SERIAL PORTS EMULATOR' software."},
+                                    Instruction = "The parameter decide device function. VxComm:Virtual Serial Port, Modbus TCP/RTU Converter:Modbus TCP Server to Modbus RTU slave function, VSPE: support 'VIRTUAL SERIAL PORTS EMULATOR' software."},
                 new SystemConfig(){Parameters = "Remote Server", 
                                         Value = "1.2.3.4", 
-                                    Intruction = "Type remote server's IP or domain name (max. 32 characters)"},
+                                    Instruction = "Type remote server's IP or domain name (max. 32 characters)"},
                 new SystemConfig(){Parameters = "Remote Server Port", 
                                         Value = "11000", 
-                                    Intruction = "Type remote server's port. 1 ~ 65535"},
+                                    Instruction = "Type remote server's port. 1 ~ 65535"},
                 new SystemConfig(){Parameters = "Internet User Name", 
                                         Value = "GUEST", 
-                                    Intruction = "This parameter must be provided by your carrier"},
+                                    Instruction = "This parameter must be provided by your carrier"},
                 new SystemConfig(){Parameters = "Internet Password", 
                                         Value = "GUEST",
-                                    Intruction = "This parameter must be provided by your carrier"},
+                                    Instruction = "This parameter must be provided by your carrier"},
                 new SystemConfig(){Parameters = "Internet APN", 
                                         Value = "INTERNET", 
-                                    Intruction = "This parameter must be provided by your carrier"},
+                                    Instruction = "This parameter must be provided by your carrier"},
                 new SystemConfig(){Parameters = "Virtual IP", 
                                         Value = "127.0.0.22", 
-                                    Intruction = "This parameter must be not the same with other GT-541. Range: 127.0.0.2 ~ 127.255.255.254"},
+                                    Instruction = "This parameter must be not the same with other GT-541. Range: 127.0.0.2 ~ 127.255.255.254"},
                 new SystemConfig(){Parameters = "Device Alias", 
                                         Value = "RMV Series", 
-                                    Intruction = "Module's alias, max. 7 characters"},
+                                    Instruction = "Module's alias, max. 7 characters"},
                 new SystemConfig(){Parameters = "Heartbeat Time", 
                                         Value = "10", 
-                                    Intruction = "Heartbeat Time keeps this connection that is alive. Unit:sec. 10 ~ 65535."},
+                                    Instruction = "Heartbeat Time keeps this connection that is alive. Unit:sec. 10 ~ 65535."},
                 new SystemConfig(){Parameters = "Com End Method", 
                                         Value = "Time", 
-                                    Intruction = "This parameter means the com data end method. Time: Fixed time (Range: 2 ~ 65535 ms), length: Fixed length (Range: 1 ~ 1000), char: Fixed end of the byte (Range: 0 ~ 255)"},
+                                    Instruction = "This parameter means the com data end method. Time: Fixed time (Range: 2 ~ 65535 ms), length: Fixed length (Range: 1 ~ 1000), char: Fixed end of the byte (Range: 0 ~ 255)"},
                 new SystemConfig(){Parameters = "Com End Param.", 
                                         Value = "2", 
-                                    Intruction = "This parameter means the parameter of the com data end method. Fixed time (Range: 2 ~ 65535 ms), Fixed length (Range: 1 ~ 1000), Fixed end of the byte (Range: 0 ~ 255)"}
+                                    Instruction = "This parameter means the parameter of the com data end method. Fixed time (Range: 2 ~ 65535 ms), Fixed length (Range: 1 ~ 1000), Fixed end of the byte (Range: 0 ~ 255)"}
             };
 
             //Session:Port1Grid===================================================
@@ -703,19 +703,19 @@ namespace M2M_Utility
         {
                 new SystemConfig(){Parameters = "Port Name", 
                                         Value = "COM1", 
-                                    Intruction = "Read only"},
+                                    Instruction = "Read only"},
                 new SystemConfig(){Parameters = "BaudRate", 
                                         Value = "115200", 
-                                    Intruction = "it's only support Modbus gateway function"},
+                                    Instruction = "it's only support Modbus gateway function"},
                 new SystemConfig(){Parameters = "Data Bit", 
                                         Value = "8", 
-                                    Intruction = "it's only support Modbus gateway function"},
+                                    Instruction = "it's only support Modbus gateway function"},
                 new SystemConfig(){Parameters = "Stop Bit", 
                                         Value = "1",
-                                    Intruction = "it's only support Modbus gateway function"},
+                                    Instruction = "it's only support Modbus gateway function"},
                 new SystemConfig(){Parameters = "Parity", 
                                         Value = "None", 
-                                    Intruction = "it's only support Modbus gateway function"},
+                                    Instruction = "it's only support Modbus gateway function"},
             };
 
         //Session:Port2Grid===================================================
@@ -723,19 +723,19 @@ namespace M2M_Utility
         {
                 new SystemConfig(){Parameters = "Port Name", 
                                         Value = "COM2", 
-                                    Intruction = "Read only"},
+                                    Instruction = "Read only"},
                 new SystemConfig(){Parameters = "BaudRate", 
                                         Value = "115200", 
-                                    Intruction = "it's only support Modbus gateway function"},
+                                    Instruction = "it's only support Modbus gateway function"},
                 new SystemConfig(){Parameters = "Data Bit", 
                                         Value = "8", 
-                                    Intruction = "it's only support Modbus gateway function"},
+                                    Instruction = "it's only support Modbus gateway function"},
                 new SystemConfig(){Parameters = "Stop Bit", 
                                         Value = "1",
-                                    Intruction = "it's only support Modbus gateway function"},
+                                    Instruction = "it's only support Modbus gateway function"},
                 new SystemConfig(){Parameters = "Parity", 
                                         Value = "None", 
-                                    Intruction = "it's only support Modbus gateway function"},
+                                    Instruction = "it's only support Modbus gateway function"},
             };
 
     }

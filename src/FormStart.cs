@@ -79,57 +79,57 @@ namespace M2M_Utility
                         // exactly.
                         if (tvw_device.SelectedNode.Text == "GTP-500M")
                         {
-                            lbl_desc.Text = clsDeviceInfo.strDevice_RTU[index, clsDeviceInfo.iIndex_Descrtption];
+                            lbl_desc.Text = clsDeviceInfo.strDevice_RTU[index, clsDeviceInfo.iIndex_Description];
                         }
                         else
                         {
                             // Rows from the second and later tables are not looked up by position;
                             // each maps to row 0 of its table.
                             index = 0;
-                            lbl_desc.Text = clsDeviceInfo.strDevice_RTU541[index, clsDeviceInfo.iIndex_Descrtption];
+                            lbl_desc.Text = clsDeviceInfo.strDevice_RTU541[index, clsDeviceInfo.iIndex_Description];
                         }
                     }
                     else if (iNowClickFun == fw_rmv)
                     {
                         if (tvw_device.SelectedNode.Text == "GTP-500M")
                         {
-                            lbl_desc.Text = clsDeviceInfo.strDevice_RMV[index, clsDeviceInfo.iIndex_Descrtption];
+                            lbl_desc.Text = clsDeviceInfo.strDevice_RMV[index, clsDeviceInfo.iIndex_Description];
                         }
                         else if (tvw_device.SelectedNode.Text == "GTP-541M(SMS_RMV)")
                         {
                             index = 0;
-                            lbl_desc.Text = clsDeviceInfo.strDevic_RMV541[index, clsDeviceInfo.iIndex_Descrtption];
+                            lbl_desc.Text = clsDeviceInfo.strDevice_RMV541[index, clsDeviceInfo.iIndex_Description];
                         }
                         else if (tvw_device.SelectedNode.Text == "GTP-541M(VSPE)")
                         {
                             index = 0;
-                            lbl_desc.Text = clsDeviceInfo.strDevice_VSPE541[index, clsDeviceInfo.iIndex_Descrtption];
+                            lbl_desc.Text = clsDeviceInfo.strDevice_VSPE541[index, clsDeviceInfo.iIndex_Description];
                         }
                         else
                         {
-                            lbl_desc.Text = clsDeviceInfo.strDevice_RMV[index, clsDeviceInfo.iIndex_Descrtption];
+                            lbl_desc.Text = clsDeviceInfo.strDevice_RMV[index, clsDeviceInfo.iIndex_Description];
                         }
                     }
                     else if (iNowClickFun == fw_sms)
                     {
                         if (tvw_device.SelectedNode.Text == "GTP-500M")
                         {
-                            lbl_desc.Text = clsDeviceInfo.strDevice_SMS[index, clsDeviceInfo.iIndex_Descrtption];
+                            lbl_desc.Text = clsDeviceInfo.strDevice_SMS[index, clsDeviceInfo.iIndex_Description];
                         }
                         else if (tvw_device.SelectedNode.Text == "GTP-541M(SMS_Modbus)")
                         {
                             index = 0;
-                            lbl_desc.Text = clsDeviceInfo.strDevice_MB[index, clsDeviceInfo.iIndex_Descrtption];
+                            lbl_desc.Text = clsDeviceInfo.strDevice_MB[index, clsDeviceInfo.iIndex_Description];
                         }
                         else if (tvw_device.SelectedNode.Text == "GTP-541M(SMS_DIO)")
                         {
                             index = 0;
-                            lbl_desc.Text = clsDeviceInfo.strDevice_SMS541[index, clsDeviceInfo.iIndex_Descrtption];
+                            lbl_desc.Text = clsDeviceInfo.strDevice_SMS541[index, clsDeviceInfo.iIndex_Description];
                         }
                         else
                         {
                             index = 0;
-                            lbl_desc.Text = clsDeviceInfo.strDevice_TXT541[index, clsDeviceInfo.iIndex_Descrtption];
+                            lbl_desc.Text = clsDeviceInfo.strDevice_TXT541[index, clsDeviceInfo.iIndex_Description];
                         }
                     }
                 }
@@ -181,7 +181,7 @@ namespace M2M_Utility
                         else if (tvw_device.SelectedNode.Text == "GTP-541M(SMS_RMV)")
                         {
                             index = 0;
-                            System.Diagnostics.Process.Start(clsDeviceInfo.strDevic_RMV541[index, clsDeviceInfo.iIndex_Path]);
+                            System.Diagnostics.Process.Start(clsDeviceInfo.strDevice_RMV541[index, clsDeviceInfo.iIndex_Path]);
                         }
                         else if (tvw_device.SelectedNode.Text == "GTP-541M(VSPE)")
                         {
@@ -275,9 +275,9 @@ namespace M2M_Utility
             {
                 tvw_device.Nodes.Add(clsDeviceInfo.strDevice_RMV[i, clsDeviceInfo.iIndex_Device]);
             }
-            for (int i = 0; i < clsDeviceInfo.strDevic_RMV541.GetLength(0); i++)
+            for (int i = 0; i < clsDeviceInfo.strDevice_RMV541.GetLength(0); i++)
             {
-                tvw_device.Nodes.Add(clsDeviceInfo.strDevic_RMV541[i, clsDeviceInfo.iIndex_Device]);
+                tvw_device.Nodes.Add(clsDeviceInfo.strDevice_RMV541[i, clsDeviceInfo.iIndex_Device]);
             }
             for (int i = 0; i < clsDeviceInfo.strDevice_VSPE541.GetLength(0); i++)
             {
@@ -558,23 +558,23 @@ namespace M2M_Utility
                             }
                         }
                         //###########################OK(541 RMV)####################################
-                        for (int m = 0; m < clsDeviceInfo.strDevic_RMV541.GetLength(0); m++)
+                        for (int m = 0; m < clsDeviceInfo.strDevice_RMV541.GetLength(0); m++)
                         {
 
-                            if ((clsDeviceInfo.strDevic_RMV541[m, clsDeviceInfo.iIndex_CMDType] == cmd_type) &&
-                                 (clsDeviceInfo.strDevic_RMV541[m, clsDeviceInfo.iIndex_Baudrate] ==
+                            if ((clsDeviceInfo.strDevice_RMV541[m, clsDeviceInfo.iIndex_CMDType] == cmd_type) &&
+                                 (clsDeviceInfo.strDevice_RMV541[m, clsDeviceInfo.iIndex_Baudrate] ==
                                  Convert.ToString(br)))
                             {
-                                string[] a = strVer.Split(Convert.ToChar(clsDeviceInfo.strDevic_RMV541[m,
+                                string[] a = strVer.Split(Convert.ToChar(clsDeviceInfo.strDevice_RMV541[m,
                                 clsDeviceInfo.iIndex_Split]));
-                                string[] m541 = clsDeviceInfo.strDevic_RMV541[m,
+                                string[] m541 = clsDeviceInfo.strDevice_RMV541[m,
                                      clsDeviceInfo.iIndex_Result].Split('_');
-                                if (a[Convert.ToInt32(clsDeviceInfo.strDevic_RMV541[m,
+                                if (a[Convert.ToInt32(clsDeviceInfo.strDevice_RMV541[m,
                                      clsDeviceInfo.iIndex_SplitNum])] == m541[0])
                                 {
                                     COMPort.Close();
                                     System.Diagnostics.Process.Start(
-                                    clsDeviceInfo.strDevic_RMV541[m, clsDeviceInfo.iIndex_Path]);
+                                    clsDeviceInfo.strDevice_RMV541[m, clsDeviceInfo.iIndex_Path]);
                                     return true;
                                 }
                             }
@@ -773,17 +773,17 @@ namespace M2M_Utility
                                 }
                             }
                         }
-                        for (k1 = 0; k1 < clsDeviceInfo.strDevic_RMV541.GetLength(0); k1++)
+                        for (k1 = 0; k1 < clsDeviceInfo.strDevice_RMV541.GetLength(0); k1++)
                         {
-                            if ((clsDeviceInfo.strDevic_RMV541[k1, clsDeviceInfo.iIndex_CMDType] == cmd_type) &&
-                                 (clsDeviceInfo.strDevic_RMV541[k1, clsDeviceInfo.iIndex_Baudrate] ==
+                            if ((clsDeviceInfo.strDevice_RMV541[k1, clsDeviceInfo.iIndex_CMDType] == cmd_type) &&
+                                 (clsDeviceInfo.strDevice_RMV541[k1, clsDeviceInfo.iIndex_Baudrate] ==
                                  Convert.ToString(br)))
                             {
                                 ByteToString(bCMDBack, out strVer);
-                                if (clsDeviceInfo.strDevic_RMV541[k1, clsDeviceInfo.iIndex_Result] == strVer)
+                                if (clsDeviceInfo.strDevice_RMV541[k1, clsDeviceInfo.iIndex_Result] == strVer)
                                 {
                                     COMPort.Close();
-                                    System.Diagnostics.Process.Start(clsDeviceInfo.strDevic_RMV541[k1,
+                                    System.Diagnostics.Process.Start(clsDeviceInfo.strDevice_RMV541[k1,
                                         clsDeviceInfo.iIndex_Path]);
                                     return true;
                                 }

@@ -8,7 +8,7 @@ namespace M2M_Utility
         public string Value { get; set; }
         public string[] ComboxText;
         public int IsComboType;
-        public string Intruction;                       //Intruction
+        public string Instruction;                       //Instruction
 
         //Init Class
         public SystemConfig()

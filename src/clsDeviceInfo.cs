@@ -29,7 +29,7 @@ namespace M2M_Utility
         public static int iIndex_SplitNum = 4;
         public static int iIndex_Result = 5;
         public static int iIndex_Path = 6;
-        public static int iIndex_Descrtption = 7;
+        public static int iIndex_Description = 7;
 
         // Sample contents:GT-500M
         // Device String, CMD Type(str or modbus), baudrate, split char,  check num, @FVER/@FWVER Resp, 
@@ -52,7 +52,7 @@ namespace M2M_Utility
                 {"GTP-541M(SMS_Modbus)", "modbus", "115200", "3", "4", "0x0218", "GTP541MMB\\Modbus_Utility.exe", "Intelligent 4G SMS ModBus alarm controller(SMS).\r\n\r\n-Support max. 160 ASCII and 70 Unicode characters.\r\n\r\n-Built-in ASCII commands and SMS tunnel Communication Modes.\r\n\r\n-Max. 160 default Phone Numbers.\r\n\r\n-Support SMS setting and control.\r\n\r\n-Support simple command to send SMS via RS-232/RS-485 Port"}
             };
 
-        public static string[,] strDevic_RMV541 = new string[1, 8]
+        public static string[,] strDevice_RMV541 = new string[1, 8]
             {
                 {"GTP-541M(SMS_RMV)", "string", "115200", "_", "0", "RMV_V1.02_2018", "GTP541MRMV\\RMV_Utility.exe", "Intelligent serial to 4G Gateway(RMV).\r\n\r\n-Support remote maintenace PLC devices that used serial.\r\n\r\n-Support network automatic re-connection.\r\n\r\n-Virtual COM extend real COM Ports."}
             };

@@ -33,7 +33,7 @@ namespace M2M_Utility
             this.btn_write = new System.Windows.Forms.ToolStripButton();
             this.tvw_param = new System.Windows.Forms.TreeView();
             this.dgv_param = new System.Windows.Forms.DataGridView();
-            this.txt_intruction = new System.Windows.Forms.TextBox();
+            this.txt_instruction = new System.Windows.Forms.TextBox();
             this.tsp_tool.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.dgv_param)).BeginInit();
             this.SuspendLayout();
@@ -101,22 +101,22 @@ namespace M2M_Utility
             this.dgv_param.TabIndex = 2;
             this.dgv_param.RowEnter += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgv_param_RowEnter);
             // 
-            // txt_intruction
+            // txt_instruction
             // 
-            this.txt_intruction.Location = new System.Drawing.Point(138, 294);
-            this.txt_intruction.Multiline = true;
-            this.txt_intruction.Name = "txt_intruction";
-            this.txt_intruction.ReadOnly = true;
-            this.txt_intruction.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
-            this.txt_intruction.Size = new System.Drawing.Size(510, 74);
-            this.txt_intruction.TabIndex = 3;
+            this.txt_instruction.Location = new System.Drawing.Point(138, 294);
+            this.txt_instruction.Multiline = true;
+            this.txt_instruction.Name = "txt_instruction";
+            this.txt_instruction.ReadOnly = true;
+            this.txt_instruction.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
+            this.txt_instruction.Size = new System.Drawing.Size(510, 74);
+            this.txt_instruction.TabIndex = 3;
             // 
             // frmMain
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(660, 380);
-            this.Controls.Add(this.txt_intruction);
+            this.Controls.Add(this.txt_instruction);
             this.Controls.Add(this.dgv_param);
             this.Controls.Add(this.tvw_param);
             this.Controls.Add(this.tsp_tool);
@@ -143,6 +143,6 @@ namespace M2M_Utility
         private System.Windows.Forms.ToolStripButton btn_write;
         private System.Windows.Forms.TreeView tvw_param;
         private System.Windows.Forms.DataGridView dgv_param;
-        private System.Windows.Forms.TextBox txt_intruction;
+        private System.Windows.Forms.TextBox txt_instruction;
     }
 }

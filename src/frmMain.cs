@@ -48,8 +48,8 @@ namespace M2M_Utility
 
         private void dgv_param_RowEnter(object sender, DataGridViewCellEventArgs e)
         {
-            // ShowIntruction counts the nodes from 1 (1 = System).
-            DataGrid.ShowIntruction(tvw_param.SelectedNode.Index + 1, e.RowIndex, txt_intruction);
+            // ShowInstruction counts the nodes from 1 (1 = System).
+            DataGrid.ShowInstruction(tvw_param.SelectedNode.Index + 1, e.RowIndex, txt_instruction);
         }
 
         /// <summary>

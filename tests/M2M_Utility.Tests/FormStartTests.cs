@@ -52,7 +52,7 @@ namespace M2M_Utility.Tests
                 var bounds = tree.Nodes[2].Bounds;
                 Call(form, "tvw_device_NodeMouseClick", tree,
                      new TreeNodeMouseClickEventArgs(tree.Nodes[2], MouseButtons.Left, 1, bounds.X + 2, bounds.Y + 2));
-                Assert.Equal(clsDeviceInfo.strDevice_VSPE541[0, clsDeviceInfo.iIndex_Descrtption],
+                Assert.Equal(clsDeviceInfo.strDevice_VSPE541[0, clsDeviceInfo.iIndex_Description],
                              Field<Label>(form, "lbl_desc").Text);
             }
         }
