@@ -199,7 +199,7 @@ namespace M2M_Utility
                 // Each port uses two bytes: bytes 202/203 for port 0 and 204/205 for port 1. The
                 // even byte holds the baud code and the odd byte holds the framing.
                 strRS232[len, 4, pValueCol] = ByteToBaudrate(bSystem[(101 + len) * 2]);
-                datastr = DatabitToByte(bSystem[(101 + len) * 2 + 1]);
+                datastr = ByteToDatabit(bSystem[(101 + len) * 2 + 1]);
                 strRS232[len, 1, pValueCol] = datastr[0];
                 strRS232[len, 2, pValueCol] = datastr[1];
                 strRS232[len, 3, pValueCol] = datastr[2];
@@ -226,7 +226,7 @@ namespace M2M_Utility
             // The server, user name and password are cut to their 32-byte fields; the other texts
             // are copied without a length check. byte.Parse, Convert.ToUInt16 and Convert.ToByte
             // throw on non-numeric text or on values above 255 or 65535.
-            String datastr = strSystem[2, 1];
+            String datastr = strSystem[2, pValueCol];
             Encoding.ASCII.GetBytes(datastr, 0, Math.Min(datastr.Length, 32), bSystem, 2);
             datastr = strSystem[3, pValueCol];
             bSystem[34] = (byte)((Convert.ToUInt16(datastr) >> 8) & 0xFF);
@@ -261,8 +261,8 @@ namespace M2M_Utility
             {
                 datastr = strRS232[i, 4, pValueCol];
                 bSystem[(101 + i) * 2] = BaudrateToByte(datastr);
-                // Built in the order "parity,databits,stopbits", which is the order the string
-                // overload of DatabitToByte expects.
+                // Built in the order "parity,databits,stopbits", which is the order DatabitToByte
+                // expects.
                 datastr = strRS232[i, 3, pValueCol] + "," +
                             strRS232[i, 1, pValueCol] + "," + strRS232[i, 2, pValueCol];
                 bSystem[(101 + i) * 2 + 1] = DatabitToByte(datastr);
@@ -353,9 +353,9 @@ namespace M2M_Utility
         /// <summary>
         /// Decodes stop bits from bits 3-4 and parity from bits 5-6. Data bits always read as "8",
         /// and unknown codes fall back to 1 stop bit and no parity. The result order is {databits,
-        /// stopbits, parity}, unlike the input order of the string overload.
+        /// stopbits, parity}, unlike the input order of DatabitToByte.
         /// </summary>
-        private String[] DatabitToByte(Byte bData)
+        private String[] ByteToDatabit(Byte bData)
         {
             String[] datastr = new string[3];
             datastr[0] = "8";
