@@ -132,8 +132,6 @@ namespace M2M_Utility
         }
         private void ParamInit_Port(BindingList<SystemConfig> ParamConfig)
         {
-            frmMain frmForm = new frmMain();
-
             try
             {
                 int iIndex = 0;

@@ -902,7 +902,6 @@ namespace M2M_Utility
         //Modbus取得韌體版本
         private void getFVbyModbus(byte[] buff, out byte[] buff_ref)
         {
-            clsMData MData = new clsMData();
             // buff_ref has the request's length, but mb_datanum bytes are read into it, so
             // requests must be at least 8 bytes long. Here they always are.
             buff_ref = new byte[buff.Length];

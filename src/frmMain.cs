@@ -21,7 +21,6 @@ namespace M2M_Utility
 
         public frmMain()
         {
-            // CDataGrid.ParamInit_Port builds a frmMain, so DataGrid_Init runs in Load, not here.
             InitializeComponent();
         }
 
