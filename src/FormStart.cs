@@ -932,20 +932,20 @@ namespace M2M_Utility
                 // from the byte at iIndex_mb_SplitNum and the low pair from the byte at
                 // iIndex_SplitNum, so bytes 0x1A and 0x05 give "0x1A05". Both positions must be
                 // below the buffer length of 8.
-                int INumOver16 = buff[clsDeviceInfo.iIndex_mb_SplitNum] / 16;//商
+                int iNumOver16 = buff[clsDeviceInfo.iIndex_mb_SplitNum] / 16;//商
                 int iNumLess16;//餘
                 string strNow;
-                string SBuff1;
+                string strBuff1;
                 string strBuff2;
-                DigToHex(INumOver16, out strBuff2);
+                DigToHex(iNumOver16, out strBuff2);
                 iNumLess16 = buff[clsDeviceInfo.iIndex_mb_SplitNum] % 16;
-                DigToHex(iNumLess16, out SBuff1);
-                strNow = strBuff2 + SBuff1;
-                INumOver16 = buff[clsDeviceInfo.iIndex_SplitNum]/16;//商
-                DigToHex(INumOver16, out strBuff2);
+                DigToHex(iNumLess16, out strBuff1);
+                strNow = strBuff2 + strBuff1;
+                iNumOver16 = buff[clsDeviceInfo.iIndex_SplitNum]/16;//商
+                DigToHex(iNumOver16, out strBuff2);
                 iNumLess16 = buff[clsDeviceInfo.iIndex_SplitNum]%16;
-                DigToHex(iNumLess16, out SBuff1);
-                strNow += strBuff2 + SBuff1;
+                DigToHex(iNumLess16, out strBuff1);
+                strNow += strBuff2 + strBuff1;
                 str = "0x" + strNow;
             }
             catch (Exception e) 
