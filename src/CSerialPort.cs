@@ -12,7 +12,7 @@ namespace M2M_Utility
     class CSerialPort
     {
         //將COM號碼小到大排列
-        static Comparison<string> comparer = delegate(string Name1, string Name2)
+        internal static Comparison<string> comparer = delegate(string Name1, string Name2)
         {
             // Trim(數字),ex：COM98,12
            int s1 = Convert.ToInt32(System.Text.RegularExpressions.Regex.Match(Name1, @"\d+$").Value);

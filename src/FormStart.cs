@@ -26,15 +26,8 @@ namespace M2M_Utility
         private clsModbus MdevCmd = new clsModbus(frmMain.Current_Modbus_Address);
 
         //Comparer 的目的,是要排序namespace中,所有物件的Name屬性
-        Comparison<string> comparer = delegate(string Name1, string Name2)
-        {
-            // Names are compared by the number that ends them, so "COM3" against "COM10" gives
-            // 3 - 10 = -7 and sorts first, and "/dev/ttyS1" sorts before "/dev/ttyUSB2". A name
-            // that does not end in a number throws FormatException. Equal numbers go by text.
-            int iObj1 = Convert.ToInt32(System.Text.RegularExpressions.Regex.Match(Name1, @"\d+$").Value);
-            int iObj2 = Convert.ToInt32(System.Text.RegularExpressions.Regex.Match(Name2, @"\d+$").Value);
-            return (iObj1 != iObj2) ? iObj1 - iObj2 : string.CompareOrdinal(Name1, Name2);
-        };
+        // The same order as the gateway window's port list: by the number that ends the name.
+        Comparison<string> comparer = CSerialPort.comparer;
 
         public FormStart()
         {
